@@ -117,12 +117,12 @@ public class SANHelper
         {
             case 2: return ("Twenty"); 
             case 3: return ("Thirty");
-            case 4: return ("Fourty");
+            case 4: return ("Forty");
             case 5: return ("Fifty");
             case 6: return ("Sixty");
             case 7: return ("Seventy");
             case 8: return ("Eighty");
-            case 9: return ("Ninty");
+            case 9: return ("Ninety");
         }
         return "";
     }
@@ -150,13 +150,13 @@ public class SANHelper
 			case 10:return("Ten"); 
 			case 11:return("Eleven");
 			case 12:return("Twelve");
-			case 13:return("Thrteen");
+			case 13:return("Thirteen");
 			case 14:return("Fourteen");
 			case 15:return("Fifteen");
 			case 16:return("Sixteen");
 			case 17:return("Seventeen");
 			case 18:return("Eighteen") ;
-			case 19:return("Ninteen");
+			case 19:return("Nineteen");
         }
         return "";
     }
@@ -229,7 +229,7 @@ public class SANHelper
         switch (no)
         {
             case 1: return ("January");
-            case 2: return ("Febuary");
+            case 2: return ("February");
             case 3: return ("March");
             case 4: return ("April"); 
             case 5: return ("May"); 
@@ -238,7 +238,7 @@ public class SANHelper
             case 8: return ("August");
             case 9: return ("September");
             case 10: return ("October"); 
-            case 11: return ("Number"); 
+            case 11: return ("November"); 
             case 12: return ("December"); 
         }
         return "";
@@ -273,7 +273,7 @@ public class SANHelper
 
         if (hundred == 19)
         {
-            return "Ninteen " + GetDecimal(ten) + " " + GetNumber(unit);
+            return "Nineteen " + GetDecimal(ten) + " " + GetNumber(unit);
         }
         return "Two Thousand " + GetDecimal(ten) + " " + GetNumber(unit);		
     }

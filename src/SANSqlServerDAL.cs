@@ -85,9 +85,9 @@ public class SANSqlServerDAL
     {
         DataView dv = new DataView(dtPara);
         dv.Sort = Filed;
-        // ToTable(true) keeps only distinct rows, so duplicate rows vanish as well as being
-        // sorted. Filed takes DataView sort syntax, e.g. "Name DESC".
-        DataTable dtnew = dv.ToTable(true);
+        // ToTable() keeps every row, duplicates too, in sorted order.
+        // Filed takes DataView sort syntax, e.g. "Name DESC".
+        DataTable dtnew = dv.ToTable();
         return dtnew;
     }
 
