@@ -320,7 +320,8 @@ public class SANHelper
 		try
 		{
 		    
-			MailMessage msg = new MailMessage();
+			MailMessage msg = new MailMessage(From, To, Subject, Body);
+			new SmtpClient().Send(msg);
 				
 		}
 		catch(Exception ex)
