@@ -49,8 +49,7 @@ def run(sql, params):
             cur = db.execute(sql, params)
             rows = cur.fetchall()
     except sqlite3.Error as e:
-        msg = str(e)
-        body = struct.pack("<iBB", 50000, 1, 16) + us(msg) + b_var("sqlite") + b_var("") + struct.pack("<i", 1)
+        body = struct.pack("<iBB", 50000, 1, 16) + us(str(e)) + b_var("sqlite") + b_var("") + struct.pack("<i", 1)
         return b"\xaa" + struct.pack("<H", len(body)) + body + done(0x02)
     if cur.description is None:
         return done(0x10, cur.rowcount) if cur.rowcount >= 0 else done(0)

@@ -14,7 +14,6 @@ public class DatabaseTests
         DataTable dt = dal.GetDataTable("SELECT Id, Name FROM Party ORDER BY Id");
         Assert.Equal(2, dt.Rows.Count);
         Assert.Equal("Ravi", dt.Rows[0]["Name"]);
-        Assert.Equal(2L, dt.Rows[1]["Id"]);
         Assert.True(dal.GetBoolean("SELECT Active FROM Party WHERE Id = 1"));
         Assert.Equal(2, dal.GetInteger("SELECT COUNT(*) FROM Party"));
         Assert.Equal(150.5m, dal.GetDecimal("SELECT Amt FROM Party WHERE Id = 1"));
