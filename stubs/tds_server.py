@@ -29,7 +29,7 @@ COLLATION = b"\x09\x04\xd0\x00\x34"
 TYPES = {  # python type: (TYPE_INFO, value writer)
     int: (b"\x26\x08", lambda v: b"\x08" + struct.pack("<q", v)),
     float: (b"\x6d\x08", lambda v: b"\x08" + struct.pack("<d", v)),
-    str: (b"\xe7\xff\xff" + COLLATION, lambda v: plp(v.encode("utf-16-le"))),
+    str: (b"\xe7\xff\xff" + COLLATION, lambda v: plp(str(v).encode("utf-16-le"))),
     bytes: (b"\xa5\xff\xff", plp),
 }
 NULLS = {int: b"\0", float: b"\0", str: b"\xff" * 8, bytes: b"\xff" * 8}
@@ -63,7 +63,7 @@ def run(sql, params):
             if v is None:
                 out += NULLS[kind]
             else:
-                out += TYPES[kind][1](v if kind is not str else str(v))
+                out += TYPES[kind][1](v)
     return out + done(0x10, len(rows), 0xC1)
 
 
