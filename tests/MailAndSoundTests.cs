@@ -41,8 +41,11 @@ public class MailAndSoundTests
         }
         string device = Environment.GetEnvironmentVariable("SOUNDFILE");
         SANHelper.PlaySound(wav);
+        // Mono closes the device only in the player's finalizer; the pool thread that played it can hold a
+        // stale reference until it runs other work, so each round gives the pool some.
         for (int i = 0; i < 50 && !(File.Exists(device) && new FileInfo(device).Length >= samples.Length); i++)
         {
+            for (int k = 0; k < 4; k++) ThreadPool.QueueUserWorkItem(_ => Thread.Sleep(20));
             Thread.Sleep(100);
             GC.Collect();
             GC.WaitForPendingFinalizers();
