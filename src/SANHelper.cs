@@ -11,7 +11,7 @@ using System.Security.Cryptography;
 public class SANHelper
 {
     #region Variable List
-    Random random = new Random();
+    RNGCryptoServiceProvider random = new RNGCryptoServiceProvider();
 
     #endregion
     
@@ -68,7 +68,7 @@ public class SANHelper
     {
         if (date.Length > 8)
         {
-            date = date.Substring(0, date.LastIndexOf(" "));
+            date = date.Split(' ')[0];
             string[] digits = date.Split(new char[] { '/' });
             if (digits.Length != 3)return " ";
             
@@ -285,17 +285,20 @@ public class SANHelper
 
 	public int RandomNumber(int min, int max)
 	{
-        return random.Next(min, max);
+        byte[] bytes = new byte[4];
+        random.GetBytes(bytes);
+        return (int)(min + (long)((max - (long)min) * (BitConverter.ToUInt32(bytes, 0) / 4294967296.0)));
 	}
     private string RandomString(int size, bool lowerCase)
     {
         StringBuilder builder = new StringBuilder();
-        Random randomGen = new Random();
+        byte[] bytes = new byte[4];
  
         for (int i = 0; i < size; i++)
         {
+            random.GetBytes(bytes);
             // 26 letters in the alfabet, ascii + 65 for the capital letters
-            char ch = Convert.ToChar(Convert.ToInt32(Math.Floor(26 * randomGen.NextDouble() + 65)));
+            char ch = Convert.ToChar(Convert.ToInt32(Math.Floor(26 * (BitConverter.ToUInt32(bytes, 0) / 4294967296.0) + 65)));
             builder.Append(ch);
         }
         if (lowerCase)
@@ -354,7 +357,7 @@ public class SANHelper
         {
             foreach (Char ch in Value)
             {
-                if ((ch < 48 || ch > 57) && ch != '.' && ch != '-')
+                if ((ch < 48 || ch > 57) && ch != '-')
                 {
                     return 0;
                 }

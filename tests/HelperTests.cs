@@ -9,6 +9,7 @@ public class HelperTests
     {
         Assert.Equal("Thirteen November Two Thousand Twenty Six", SANHelper.DateToStringDate("13/11/2026 10:20:30"));
         Assert.Equal("Nineteen February Nineteen Ninety Nine", SANHelper.DateToStringDate("19/02/1999 08:00:00"));
+        Assert.Equal("Thirteen November Two Thousand Twenty Six", SANHelper.DateToStringDate("13/11/2026"));
         Assert.Equal("Forty", SANHelper.GetDecimal(4));
     }
 
@@ -44,6 +45,7 @@ public class HelperTests
         Assert.False(SANHelper.IsDecimal("abc"));
         Assert.Equal(0, SANHelper.StringToInt(""));
         Assert.Equal(0, SANHelper.StringToInt("4a"));
+        Assert.Equal(0, SANHelper.StringToInt("12.5"));
         Assert.Equal(0m, SANHelper.StringToDecimal(""));
         Assert.Equal(0m, SANHelper.StringToDecimal("4a"));
     }
