@@ -292,13 +292,11 @@ public class SANHelper
     private string RandomString(int size, bool lowerCase)
     {
         StringBuilder builder = new StringBuilder();
-        byte[] bytes = new byte[4];
  
         for (int i = 0; i < size; i++)
         {
-            random.GetBytes(bytes);
             // 26 letters in the alfabet, ascii + 65 for the capital letters
-            char ch = Convert.ToChar(Convert.ToInt32(Math.Floor(26 * (BitConverter.ToUInt32(bytes, 0) / 4294967296.0) + 65)));
+            char ch = Convert.ToChar(RandomNumber(65, 65 + 26));
             builder.Append(ch);
         }
         if (lowerCase)
