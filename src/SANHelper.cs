@@ -247,9 +247,9 @@ public class SANHelper
     {
         if (number > 19)
         {
-            int unit = number / 10;
-            int ten = number % 10;
-            return (GetDecimal(unit) + " " + GetNumber(ten));
+            int ten = number / 10;
+            int unit = number % 10;
+            return (GetDecimal(ten) + " " + GetNumber(unit));
         }
         return GetNumber(number);
     }
@@ -363,16 +363,16 @@ public class SANHelper
             return Convert.ToInt32(Value);
         }
     }
-    public static string SubString(string str, int nStartPos, int nEndPos)
+    public static string SubString(string str, int nStartPos, int nLength)
     {
         if(nStartPos > str.Length -1)
             return "";
 
-        if (nStartPos+nEndPos > str.Length)
+        if (nStartPos+nLength > str.Length)
             return str.Substring(nStartPos);
 
 
-        return str.Substring(nStartPos, nEndPos);
+        return str.Substring(nStartPos, nLength);
     }
 	#endregion
 

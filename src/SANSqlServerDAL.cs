@@ -81,26 +81,26 @@ public class SANSqlServerDAL
         return retVal;
     }
 
-    internal DataTable SortDataTable(DataTable dtPara, string Filed)
+    internal DataTable SortDataTable(DataTable dtPara, string Field)
     {
         DataView dv = new DataView(dtPara);
-        dv.Sort = Filed;
+        dv.Sort = Field;
         // ToTable() keeps every row, duplicates too, in sorted order.
-        // Filed takes DataView sort syntax, e.g. "Name DESC".
+        // Field takes DataView sort syntax, e.g. "Name DESC".
         DataTable dtnew = dv.ToTable();
         return dtnew;
     }
 
-    internal int insertPhoto(string sqlQuery, string s1, byte[] s2)
+    internal int insertPhoto(string sqlQuery, string parameterName, byte[] photo)
     {
         int retVal = -1;
         using (SqlConnection pcn = new SqlConnection(JammaSMPPWindow.Program.ConnectionString))
         {
             pcn.Open();
             SqlCommand objCommand = new SqlCommand(sqlQuery, pcn);
-            // s1 must match the parameter name used in sqlQuery, e.g. "@Photo"; a byte array is
+            // parameterName must match the one used in sqlQuery, e.g. "@Photo"; a byte array is
             // sent as varbinary.
-            objCommand.Parameters.AddWithValue(s1, s2);
+            objCommand.Parameters.AddWithValue(parameterName, photo);
             retVal = objCommand.ExecuteNonQuery();
         }
         return retVal;
@@ -147,19 +147,19 @@ public class SANSqlServerDAL
 
     public string ReturnDrCr(string Amount)
     {
-        decimal SArcr = 0;
-        SArcr = SANHelper.StringToDecimal(Amount);
-        if (SArcr > 0)
+        decimal decAmount = 0;
+        decAmount = SANHelper.StringToDecimal(Amount);
+        if (decAmount > 0)
         {
-            return Convert.ToString(SArcr) + " Dr";
+            return Convert.ToString(decAmount) + " Dr";
         }
         else
         {
-            if (SArcr < 0)
+            if (decAmount < 0)
             {
                 // Negative amounts are shown unsigned with Cr, so "-150" gives "150 Cr"; zero
                 // gives an empty string.
-                return Convert.ToString(SArcr * -1) + " Cr";
+                return Convert.ToString(decAmount * -1) + " Cr";
             }
             else
             {
