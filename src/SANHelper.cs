@@ -72,9 +72,9 @@ public class SANHelper
             string[] digits = date.Split(new char[] { '/' });
             if (digits.Length != 3)return " ";
             
-                return (NumberToString(Convert.ToInt32(digits[0].ToString())) + " " +
-                            NumberToMonth(Convert.ToInt32(digits[1].ToString())) + " " +
-                            NumberToYear(Convert.ToInt32(digits[2].ToString())));
+                return (NumberToString(Convert.ToInt32(digits[0])) + " " +
+                            NumberToMonth(Convert.ToInt32(digits[1])) + " " +
+                            NumberToYear(Convert.ToInt32(digits[2])));
         }
         return " "; 
     }
@@ -203,11 +203,8 @@ public class SANHelper
     }
     public static bool isFormAlreadyOpen(string sFormName, Form frmMDIForm)
     {
-        Form frm;
-
-        foreach (Form frmChild in frmMDIForm.MdiChildren)
+        foreach (Form frm in frmMDIForm.MdiChildren)
         {
-            frm = frmChild;
             if (frm.Name.ToLower() == sFormName.ToLower())
             {
                 frm.Focus();

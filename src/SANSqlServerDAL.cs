@@ -25,7 +25,7 @@ public class SANSqlServerDAL
         {
             SqlCommand pcmd = new SqlCommand(SQLQuery, pcn);
             pcn.Open();
-            retVal = Convert.ToInt32(pcmd.ExecuteNonQuery());
+            retVal = pcmd.ExecuteNonQuery();
         }
         return retVal;
     }
@@ -87,8 +87,7 @@ public class SANSqlServerDAL
         dv.Sort = Field;
         // ToTable() keeps every row, duplicates too, in sorted order.
         // Field takes DataView sort syntax, e.g. "Name DESC".
-        DataTable dtnew = dv.ToTable();
-        return dtnew;
+        return dv.ToTable();
     }
 
     internal int insertPhoto(string sqlQuery, string parameterName, byte[] photo)
@@ -147,8 +146,7 @@ public class SANSqlServerDAL
 
     public string ReturnDrCr(string Amount)
     {
-        decimal decAmount = 0;
-        decAmount = SANHelper.StringToDecimal(Amount);
+        decimal decAmount = SANHelper.StringToDecimal(Amount);
         if (decAmount > 0)
         {
             return Convert.ToString(decAmount) + " Dr";
